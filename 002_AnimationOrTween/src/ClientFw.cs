@@ -118,7 +118,7 @@ public class ClientFw
 	}
 	/// <summary>
 	/// Sent through the local host, not applied directly. The main menu is refreshed before it is
-	/// shown, then entry and inventory are requested.
+	/// shown, then entry, inventory and the current opponent are requested.
 	/// </summary>
 	public void OnEnter()
 	{
@@ -140,6 +140,10 @@ public class ClientFw
 		{
 			request_inven_items_c_v s = request_inven_items_c_v.GetInstance();
 			this.Send_request_inven_items_c_v(s);
+		}
+		{
+			request_curr_vs_c_v s = request_curr_vs_c_v.GetInstance();
+			this.Send_request_curr_vs_c_v(s);
 		}
 	}
 
@@ -1064,61 +1068,61 @@ public class ClientFw
 		m_pWriter.Reset();
 		m_pWriter.AddInt((int)s.m_eId);
 		m_pWriter.AddByte(s.m_bVisible);
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_UI_VISIBLE_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_UI_VISIBLE_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_ui_updatecontents_c_v(request_ui_updatecontents_c_v s)
 	{
 		m_pWriter.Reset();
 		m_pWriter.AddInt((int)s.m_eId);
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_UI_UPDATECONTENTS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_UI_UPDATECONTENTS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_inven_items_c_v(request_inven_items_c_v s)
 	{
 		m_pWriter.Reset();
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_INVEN_ITEMS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_INVEN_ITEMS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_item_use_c_v(request_item_use_c_v s)
 	{
 		m_pWriter.Reset();
 		m_pWriter.AddInt((int)s.m_eCmp);
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_ITEM_USE_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_ITEM_USE_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_entry_c_v(request_entry_c_v s)
 	{
 		m_pWriter.Reset();
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_ENTRY_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_ENTRY_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_change_vs_c_v(request_change_vs_c_v s)
 	{
 		m_pWriter.Reset();
 		m_pWriter.AddInt((int)s.m_eVs);
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_CHANGE_VS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_CHANGE_VS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_curr_vs_c_v(request_curr_vs_c_v s)
 	{
 		m_pWriter.Reset();
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_CURR_VS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_CURR_VS_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_vs_info_c_v(request_vs_info_c_v s)
 	{
 		m_pWriter.Reset();
 		m_pWriter.AddInt((int)s.m_eVs);
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_VS_INFO_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_VS_INFO_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_game_start_c_v(request_game_start_c_v s)
 	{
 		m_pWriter.Reset();
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_GAME_START_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_GAME_START_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_game_restart_c_v(request_game_restart_c_v s)
 	{
 		m_pWriter.Reset();
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_GAME_RESTART_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_GAME_RESTART_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	public void Send_request_force_game_escape_c_v(request_force_game_escape_c_v s)
 	{
 		m_pWriter.Reset();
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_FORCE_GAME_ESCAPE_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_FORCE_GAME_ESCAPE_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	/// <summary>
 	/// Payload: an int for m_ec, then an int X and an int Y, in that order.
@@ -1129,7 +1133,7 @@ public class ClientFw
 		m_pWriter.AddInt((int)s.m_ec);
 		m_pWriter.AddInt(s.m_iX);
 		m_pWriter.AddInt(s.m_iY);
-		m_pMsgHandler.Push((byte)protocol_def.eGroup.CLIENT, (byte)protocol_client2.eMsg.REQUEST_PAWN_POSITION_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
+		m_pMsgHandler.Push((byte)protocol_def.eGroup.CV_MSG, (byte)protocol_def.eCV_Msg.REQUEST_PAWN_POSITION_C_V, m_pWriter.GetPacketData(), m_pWriter.GetPacketSize());		
 	}
 	/// <summary>
 	/// The data-receiving screen is requested right after the connect call, before the connect
@@ -1172,6 +1176,7 @@ public class ClientFw
 		DataRecvCheckCtrl pCtrl = this.GetDataRecvCheckCtrl();
 		cmd_request_create_new_random_account_u_s pCmd = new cmd_request_create_new_random_account_u_s(pCtrl);
 		request_create_new_random_account_u_s pSend = new request_create_new_random_account_u_s();
+		pSend.m_eGameKey = egk;
 		pCmd.SetSendProtocol(pSend);
 		pCtrl.PushCmd(pCmd);
 	}
@@ -1188,6 +1193,8 @@ public class ClientFw
 		DataRecvCheckCtrl pCtrl = this.GetDataRecvCheckCtrl();
 		cmd_request_send_victory_info_u_s pCmd = new cmd_request_send_victory_info_u_s(pCtrl);
 		request_send_victory_info_u_s pSend = new request_send_victory_info_u_s();
+		pSend.m_usDropCount = usDropCount;
+		pSend.m_usAccumSec = usAccumSec;
 		pCmd.SetSendProtocol(pSend);
 		pCtrl.PushCmd(pCmd);
 	}
@@ -1203,8 +1210,8 @@ public class ClientFw
 
 		{
 			Sq_Connect pSq = new Sq_Connect(this);
-			pSq.SetIP("192.168.0.48");
-			pSq.SetPort(8889);
+			pSq.SetIP(define.IP);
+			pSq.SetPort(define.PORT);
 			pCtrl.PushCmd(pSq);
 		}
 
@@ -1246,6 +1253,7 @@ public class ClientFw
 		DataRecvCheckCtrl pCtrl = this.GetDataRecvCheckCtrl();
 		cmd_request_rank_list_u_s pCmd = new cmd_request_rank_list_u_s(pCtrl);
 		request_rank_list_u_s pSend = new request_rank_list_u_s();
+		pSend.m_bReq = bReq;
 		pSend.m_uiPageIndex = uiReqPageIndex;
 		pCmd.SetSendProtocol(pSend);
 		pCtrl.PushCmd(pCmd);
@@ -1260,8 +1268,8 @@ public class ClientFw
 
 		{
 			Sq_Connect pSq = new Sq_Connect(this);
-			pSq.SetIP("192.168.0.48");
-			pSq.SetPort(8889);
+			pSq.SetIP(define.IP);
+			pSq.SetPort(define.PORT);
 			pCtrl.PushCmd(pSq);
 		}
 
@@ -1314,8 +1322,8 @@ public class ClientFw
 
 		{
 			Sq_Connect pSq = new Sq_Connect(this);
-			pSq.SetIP("192.168.0.48");
-			pSq.SetPort(8889);
+			pSq.SetIP(define.IP);
+			pSq.SetPort(define.PORT);
 			pCtrl.PushCmd(pSq);
 		}
 

@@ -94,7 +94,7 @@ public class MainMenuUI : UI
 
 		switch(eLang)
 		{
-			case define.eLang.KOR :
+			case define.eLang.KOREAN :
 			{
 				m_pSubject_e.SetActive(false);
 				m_pSubject_k.SetActive(true);

@@ -1,15 +1,9 @@
-using UIDefine;
-using OtherGameDefine;
-using uidefine;
-using define;
-using savedefine;
+using static uidefine;
+using static define;
+using static savedefine;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-
-using Protocol_CtoV;
-using Protocol_VtoC;
-using Protocol_CtoC;
 
 /// <summary>
 /// Screen that lists other games from the OTHERGAME save table; tapping a row opens that game's web

@@ -1,15 +1,9 @@
-using UIDefine;
-using uidefine;
+using static uidefine;
 
-using define;
-using savedefine;
+using static define;
+using static savedefine;
 
 using UnityEngine;
-
-
-using Protocol_CtoV;
-using Protocol_VtoC;
-using Protocol_CtoC;
 
 /// <summary>
 /// Shows the selected opponent's name, age, nature, creed and saying; the close button only hides
@@ -154,9 +148,9 @@ public class ProfileUI : UI
 		{
 			case protocol_def.eGroup.CV_MSG:
 			{		
-				switch((protocol_def.eCV)bMsg)
+				switch((protocol_def.eCV_Msg)bMsg)
 				{
-					case protocol_def.eCV.RESULT_VS_INFO_V_C:
+					case protocol_def.eCV_Msg.RESULT_VS_INFO_V_C:
 					{
 						result_vs_info_v_c pSrc = pMsg as result_vs_info_v_c;
 						// A failed result leaves the earlier selection and labels in place.

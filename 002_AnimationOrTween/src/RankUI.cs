@@ -389,12 +389,12 @@ public class RankUI : UI
 			case protocol_def.eGroup.CV_MSG:
 				switch (bMsg) 
  				{
-					case (byte)protocol_cv_msg.eMSG.Reply_vs_info_v_c:
-					case (byte)protocol_cv_msg.eMSG.Ntf_change_vs_v_c:
-					case (byte)protocol_cv_msg.eMSG.Ntf_win_user_info_v_c:
-					case (byte)protocol_cv_msg.eMSG.Ntf_lose_user_info_v_c:
-					case (byte)protocol_cv_msg.eMSG.Ntf_request_winlosse_user_info_cv_v_c:
-					case (byte)protocol_cv_msg.eMSG.Reply_finally_cv_v:
+					case (byte)protocol_def.eCV_Msg.RESULT_CURR_VS_V_C:
+					case (byte)protocol_def.eCV_Msg.RESULT_CHANGE_VS_V_C:
+					case (byte)protocol_def.eCV_Msg.RESULT_ENTRY_V_C:
+					case (byte)protocol_def.eCV_Msg.CALL_ENTRY_V_C:
+					case (byte)protocol_def.eCV_Msg.RESULT_INVEN_ITEMS_V_C:
+					case (byte)protocol_def.eCV_Msg.CALL_INVEN_ITEMS_V_C:
 	 					UpdateContents();
 					break;
 			

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Decodes account-group server messages into result objects. bGroup is not checked, and bMsg is
-/// always treated as an eAccount value.
+/// Decodes ranking server messages into result objects. bGroup is not checked, and bMsg is
+/// always treated as a protocol_server.eMsg value.
 /// </summary>
 public class Recv
 {
@@ -24,16 +24,16 @@ public class Recv
 
 	public Protocol OnRecv(NetBridge pFrom, byte bGroup, byte bMsg, PacketReader pReader )
 	{
-		switch((protocol_def.eAccount) bMsg )
+		switch((protocol_server.eMsg) bMsg )
         {
-		case protocol_def.eAccount.CERTIFY:
+		case protocol_server.eMsg.RESULT_ACCOUNT_CERTIFY_S_U:
 			{
                 result_account_certify_s_u pResult = new result_account_certify_s_u();
                 pResult.m_ePacketMsg = (define.eResultMsg) pReader.ReadInt();
 
                 return pResult;
 			}
-		case protocol_def.eAccount.CREATE_NEW_RANDOM_ACCOUNT:
+		case protocol_server.eMsg.RESULT_CREATE_NEW_RANDOM_ACCOUNT_S_U:
 			{
 				result_create_new_random_account_s_u pResult = new result_create_new_random_account_s_u();
                 pResult.m_ePacketMsg = (define.eResultMsg) pReader.ReadInt();
@@ -43,14 +43,14 @@ public class Recv
 
 				return pResult;
 			}
-		case protocol_def.eAccount.SEND_VICTORY_INFO:
+		case protocol_server.eMsg.RESULT_SEND_VICTORY_INFO_S_U:
 			{
 				result_send_victory_info_s_u pResult   = new result_send_victory_info_s_u();
                 pResult.m_ePacketMsg = (define.eResultMsg) pReader.ReadInt();
 
 				return pResult;
 			}
-		case protocol_def.eAccount.RANK_LIST:
+		case protocol_server.eMsg.RESULT_RANK_LIST_S_U:
 			{
 				result_rank_list_s_u pResult = new result_rank_list_s_u();
                 pResult.m_ePacketMsg = (define.eResultMsg) pReader.ReadInt();
@@ -76,7 +76,7 @@ public class Recv
 
 				return pResult;
 			}
-		case protocol_def.eAccount.RANK:
+		case protocol_server.eMsg.RESULT_RANK_S_U:
 			{
 				result_rank_s_u pResult = new result_rank_s_u();
                 pResult.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();

@@ -22,14 +22,13 @@ public class RecvFromLocal
         // 적용대상 그룹을 검색
         switch (eGroup)
         {
-            case protocol_def.eGroup.CONTENTS_LOCAL_MSG: break;
             case protocol_def.eGroup.CV_MSG:
                 {
                     // 컨텐츠 프로토콜 대상입니다.
-                    switch( (protocol_def.eCV) bMsg )
+                    switch( (protocol_def.eCV_Msg) bMsg )
                     {
-                        #region NETMSGSET eCV 의 메시지 세팅
-                        case protocol_def.eCV.UI_VISIBLE:
+                        #region NETMSGSET eCV_Msg 의 메시지 세팅
+                        case protocol_def.eCV_Msg.RESULT_UI_VISIBLE_V_C:
                             {
                                 // Results are shared instances from GetInstance, so each call
                                 // overwrites the fields of the previously returned object.
@@ -51,7 +50,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.UI_UPDATECONTENTS:
+                        case protocol_def.eCV_Msg.RESULT_UI_UPDATECONTENTS_V_C:
                             {
                                 result_ui_updatecontents_v_c pRst = result_ui_updatecontents_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -68,7 +67,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.ITEM_INVEN_ITEMS:
+                        case protocol_def.eCV_Msg.RESULT_INVEN_ITEMS_V_C:
                             {
                                 result_inven_items_v_c pRst = result_inven_items_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -86,7 +85,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.CALL_ITEM_INVEN_ITEMS:
+                        case protocol_def.eCV_Msg.CALL_INVEN_ITEMS_V_C:
                             {
                                 // Call messages carry no result code, so the count is applied
                                 // unconditionally.
@@ -99,7 +98,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.ITEM_USE:
+                        case protocol_def.eCV_Msg.RESULT_ITEM_USE_V_C:
                             {
                                 result_item_use_v_c pRst = result_item_use_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -107,7 +106,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.ENTRY:
+                        case protocol_def.eCV_Msg.RESULT_ENTRY_V_C:
                             {
                                 result_entry_v_c pRst = result_entry_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -148,7 +147,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.CALL_ENTRY:
+                        case protocol_def.eCV_Msg.CALL_ENTRY_V_C:
                             {
                                 call_entry_v_c pRst = call_entry_v_c.GetInstance();
                                 pRst.m_eVs = (define.eVs)pReader.ReadInt();
@@ -165,7 +164,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.GET_CURR_VS:
+                        case protocol_def.eCV_Msg.RESULT_CURR_VS_V_C:
                             {
                                 // The versus mode is applied regardless of m_ePacketMsg, unlike
                                 // GAME_START.
@@ -177,7 +176,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.CHANGE_VS:
+                        case protocol_def.eCV_Msg.RESULT_CHANGE_VS_V_C:
                             {
                                 result_change_vs_v_c pRst = result_change_vs_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -189,7 +188,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.VS_INFO:
+                        case protocol_def.eCV_Msg.RESULT_VS_INFO_V_C:
                             {
                                 result_vs_info_v_c pRst = result_vs_info_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -197,7 +196,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.GAME_START:
+                        case protocol_def.eCV_Msg.RESULT_GAME_START_V_C:
                             {
                                 result_game_start_v_c pRst = result_game_start_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -218,7 +217,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.GAME_RESTART:
+                        case protocol_def.eCV_Msg.RESULT_GAME_RESTART_V_C:
                             {
                                 result_game_restart_v_c pRst = result_game_restart_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -236,7 +235,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.CALL_GAME_END:
+                        case protocol_def.eCV_Msg.CALL_GAME_END_V_C:
                             {
                                 call_game_end_v_c pRst = call_game_end_v_c.GetInstance();
                                 pRst.m_eVictoryCmp = (define.eCamp)pReader.ReadInt();
@@ -267,14 +266,14 @@ public class RecvFromLocal
                                 
                                 return pRst;
                             }
-                        case protocol_def.eCV.FORCE_GAME_ESCAPE:
+                        case protocol_def.eCV_Msg.RESULT_FORCE_GAME_ESCAPE_V_C:
                             {
                                 result_force_game_escape_v_c pRst = result_force_game_escape_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.DANGER_AI_PAWN_POSITION:
+                        case protocol_def.eCV_Msg.CALL_DANGERUS_AI_PAWN_POSITION_V_C:
                             {
                                 call_dangerus_ai_pawn_position_v_c pRst = call_dangerus_ai_pawn_position_v_c.GetInstance();
                                 pRst.m_eUseUndo = (call_dangerus_ai_pawn_position_v_c.eUseUndo) pReader.ReadInt();
@@ -290,7 +289,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.PAWN_POSITION:
+                        case protocol_def.eCV_Msg.RESULT_PAWN_POSITION_V_C:
                             {
                                 result_pawn_position_v_c pRst = result_pawn_position_v_c.GetInstance();
                                 pRst.m_ePacketMsg = (define.eResultMsg)pReader.ReadInt();
@@ -307,7 +306,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.CALL_PAWN_POSITION:
+                        case protocol_def.eCV_Msg.CALL_PAWN_POSITION_V_C:
                             {
                                 call_pawn_position_v_c pRst = call_pawn_position_v_c.GetInstance();
        
@@ -317,7 +316,7 @@ public class RecvFromLocal
  
                                 return pRst;
                             }
-                        case protocol_def.eCV.CURR_SQ_CAMP:
+                        case protocol_def.eCV_Msg.CALL_CURR_SQ_CAMP_V_C:
                             {
                                 call_curr_sq_camp_v_c pRst = call_curr_sq_camp_v_c.GetInstance();
                                 pRst.m_ec = (define.eCamp)pReader.ReadInt();
@@ -329,7 +328,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.CURR_DROPCOUNT:
+                        case protocol_def.eCV_Msg.CALL_CURR_DROPCOUNT_V_C:
                             {
                                 call_curr_dropcount_v_c pRst = call_curr_dropcount_v_c.GetInstance();
                                 // The drop count is only stored in the result and not applied to
@@ -337,7 +336,7 @@ public class RecvFromLocal
                                 pRst.m_iDropCount = pReader.ReadInt();
                                 return pRst;
                             }
-                        case protocol_def.eCV.CURR_ACCUMSEC:
+                        case protocol_def.eCV_Msg.CALL_CURR_ACCUMSEC_V_C:
                             {
                                 call_curr_accumsec_v_c pRst = call_curr_accumsec_v_c.GetInstance();
                                 pRst.m_iAccumSec = pReader.ReadInt();
@@ -348,7 +347,7 @@ public class RecvFromLocal
 
                                 return pRst;
                             }
-                        case protocol_def.eCV.NOTICE:
+                        case protocol_def.eCV_Msg.CALL_NOTICE_V_C:
                             {
                                 call_notice_v_c pRst = call_notice_v_c.GetInstance();
                                 pRst.m_eNotice = (call_notice_v_c.eNotice)pReader.ReadInt();

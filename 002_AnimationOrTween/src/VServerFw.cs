@@ -316,6 +316,11 @@ public partial class VServerFw
 						s.m_eCmp = req.m_eCmp;
 						Send_result_item_use_v_c(s);
 						
+						m_pDB.SetItemCount(m_pDB.GetItemCount() - 1);
+						call_inven_items_v_c sInven = call_inven_items_v_c.GetInstance();
+						sInven.m_iPrevItemCount = m_pDB.GetItemCount();
+						Send_call_inven_items_v_c(sInven);
+						
 						// After the user's own undo the board changes, so the same two danger
 						// scans run again against the opposite camp.
 						if(req.m_eCmp == m_pOmokCtrl.GetUserCamp())

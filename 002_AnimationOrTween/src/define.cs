@@ -38,8 +38,11 @@ public class define
 	}
 	
 	public const int	CONNECT_TIMEOUT = 5000;
-	public const string IP = "192.168.0.48";
-	public const short	PORT = 8889;
+	/// <summary>
+	/// The ranking server's address, read from OMOK_RANK_IP and OMOK_RANK_PORT at each use.
+	/// </summary>
+	public static string IP { get { string s = System.Environment.GetEnvironmentVariable("OMOK_RANK_IP"); return string.IsNullOrEmpty(s) ? "192.168.0.48" : s; } }
+	public static int	PORT { get { string s = System.Environment.GetEnvironmentVariable("OMOK_RANK_PORT"); return string.IsNullOrEmpty(s) ? 8889 : int.Parse(s); } }
 	
 	public const int MAX_ACCOUNT_LEN = 12;
 	public const int MAX_PASSWORD_LEN = 12;
