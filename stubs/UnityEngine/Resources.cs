@@ -44,7 +44,7 @@ namespace UnityEngine
 		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
-	// The XML prefab layout (see notes/common.md): nested <GameObject name=".." active="false">, any other
+	// The XML prefab layout: nested <GameObject name=".." active="false">, any other
 	// element a component whose attributes set its public fields/properties; GameObject, Transform and
 	// component references name an object of the same layout and are resolved once it is built.
 	static class Layout
