@@ -57,7 +57,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public AudioSource audio { get { return GetComponent(typeof(AudioSource)) as AudioSource; } }
 
-		public bool activeSelf { get { return m_IsActive; } }
 		public bool activeInHierarchy
 		{
 			get { Transform p = transform.m_pParent; return m_IsActive && (null == p || p.gameObject.activeInHierarchy); }
