@@ -16,6 +16,7 @@ public sealed class NetworkTests : IDisposable
 	readonly NetBridge m_pNet = new NetBridge(new NetProperty { m_iRecvPacketBufferSize = 512, m_iRecvPacketPoolSize = 100, m_iSendPacketBufferSize = 512, m_iSendPacketPoolSize = 100 });
 	readonly List<string> m_tGot = new List<string>();
 	int m_iClose;
+	int m_iPortSeen;
 	Socket m_pPeer;
 
 	public NetworkTests()
@@ -23,17 +24,27 @@ public sealed class NetworkTests : IDisposable
 		m_pListener.Start();
 		m_pNet.m_pCallbackRecv = (g, m, r) => m_tGot.Add(g + "/" + m + ":" + BitConverter.ToString(r.ReadBytes(r.GetPacketSize())));
 		m_pNet.m_pCallbackClose = () => ++m_iClose;
-		m_pNet.m_pCallbackConnect = Is => Assert.True(Is);
+		m_pNet.m_pCallbackConnect = Is => { Assert.True(Is); m_iPortSeen = m_pNet.GetPort(); };
 		Connect();
 	}
 
 	public void Dispose() { m_pNet.Disconnect(); m_pNet.GetSocket()?.Close(); m_pPeer.Dispose(); m_pListener.Stop(); }
 
+	int Port() { return ((IPEndPoint)m_pListener.LocalEndpoint).Port; }
+
 	void Connect()
 	{
-		m_pNet.Connect("127.0.0.1", ((IPEndPoint)m_pListener.LocalEndpoint).Port, false);
+		m_pNet.Connect("127.0.0.1", Port(), false);
 		m_pPeer = m_pListener.AcceptSocket();
 		m_pPeer.NoDelay = true;
+	}
+
+	/// <summary>Runs the work on its own thread and tells whether it ended in time.</summary>
+	static bool Ends(ThreadStart pWork)
+	{
+		Thread pThread = new Thread(pWork) { IsBackground = true };
+		pThread.Start();
+		return pThread.Join(5000);
 	}
 
 	/// <summary>Writes one chunk, then runs Update until the wanted count of messages came (or a while, for none).</summary>
@@ -59,16 +70,61 @@ public sealed class NetworkTests : IDisposable
 	{
 		Send(2, 0x05, 0x00, 0x01, 0x03, 0x11, 0x06, 0x00, 0x01, 0x0B, 0x22, 0x33, 0x08, 0x00, 0x01);
 		Send(3, 0x17, 0x44, 0x55, 0x66, 0x77);
-		Assert.Equal(new[] { "1/3:11", "1/11:22-33", "1/23:44-55-66-77" }, m_tGot);
+		Send(4, 0x04, 0x00, 0x01, 0x09);  // no payload, and nothing after it
+		Assert.Equal(new[] { "1/3:11", "1/11:22-33", "1/23:44-55-66-77", "1/9:" }, m_tGot);
 	}
 
 	[Theory]
-	[InlineData(0x00, 0x00)] // zero
-	[InlineData(0xA0, 0x0F)] // 4000, past the 4000-byte reassembly buffer
-	public void BadSizeField_CutsTheLinkWithoutAMessage(byte b0, byte b1)
+	[InlineData(0x00, 0x00, 0)]    // zero
+	[InlineData(0xA0, 0x0F, 0)]    // 4000, past the 4000-byte reassembly buffer
+	[InlineData(0xA0, 0x0F, 5000)] // the same, with the rest of that long message already in
+	public void BadSizeField_CutsTheLinkWithoutAMessage(byte b0, byte b1, int iRest)
 	{
-		Send(0, b0, b1, 0x01, 0x03, 0x11, 0x22);
+		m_pPeer.Send(new byte[] { b0, b1, 0x01, 0x03, 0x11, 0x22 }.Concat(new byte[iRest]).ToArray());
+		Thread.Sleep(100);
+		Assert.True(Ends(delegate { for (int i = 0; i < 200 && 0 == m_iClose; ++i) { m_pNet.Update(); Thread.Sleep(5); } }));
+		Assert.Equal(1, m_iClose);
+		Assert.Empty(m_tGot);
+	}
+
+	[Fact]
+	public void LinkDroppedMidMessage_ClosesItsSocket_AndTheNextLinkStartsClean()
+	{
+		Assert.Equal(Port(), m_iPortSeen);
+		Socket pOld = m_pNet.GetSocket();
+		Send(0, 0x07, 0x00);
+		m_pPeer.Close();
 		for (int i = 0; i < 200 && 0 == m_iClose; ++i) { m_pNet.Update(); Thread.Sleep(5); }
 		Assert.Equal(1, m_iClose);
+		Assert.True(pOld.SafeHandle.IsClosed);
+
+		Connect();
+		Send(1, 0x05, 0x00, 0x01, 0x03, 0x11);
+		Assert.Equal("1/3:11", m_tGot[0]);
+	}
+
+	[Fact]
+	public void SendsPastThePoolBeforeAnUpdate_AreRefusedWithoutWaiting()
+	{
+		int iPushed = 0;
+		Assert.True(Ends(delegate { iPushed = Enumerable.Range(0, 101).Count(i => m_pNet.SendPush(1, 2, new byte[1], 1)); }));
+		Assert.Equal(100, iPushed);
+	}
+
+	[Fact]
+	public void FailedConnects_AreReportedOnceAndNeverAsAClose()
+	{
+		NetBridge pNet = new NetBridge(new NetProperty { m_iRecvPacketBufferSize = 64, m_iRecvPacketPoolSize = 2, m_iSendPacketBufferSize = 64, m_iSendPacketPoolSize = 2 });
+		List<bool> tConnect = new List<bool>();
+		pNet.m_pCallbackConnect = tConnect.Add;
+		pNet.m_pCallbackClose = () => ++m_iClose;
+		pNet.Connect("127.0.0.1", 70000, true); // a port no address has, on the worker thread
+		for (int i = 0; i < 200 && 0 == tConnect.Count; ++i) { pNet.Update(); Thread.Sleep(5); }
+		for (int i = 0; i < 10; ++i) pNet.Update();
+		m_pListener.Stop();
+		pNet.Connect("127.0.0.1", Port(), false); // nobody listening any more
+		for (int i = 0; i < 10; ++i) pNet.Update();
+		Assert.Equal(new[] { false, false }, tConnect);
+		Assert.Equal(0, m_iClose);
 	}
 }

@@ -1,3 +1,5 @@
+using System.Threading;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -16,6 +18,16 @@ public class ScreenTests
 			Assert.Contains("MainMenuUI/SpringPanel/RankBtn/Title: My Info", tScreen);
 			Assert.Contains("MainMenuUI/SpringPanel/OtherBtn/Title: Other Games", tScreen);
 			Assert.DoesNotContain("LoadingUI", tScreen);
+
+			// The title's animation, played again after a pause, runs over its frames again.
+			UITransformAnimation pTitle = g.m_pHost.FindVisible("MainMenuUI/SpringPanel/Subject").GetComponent(typeof(UITransformAnimation)) as UITransformAnimation;
+			pTitle.enabled = true;
+			for (int i = 0; i < 300 && pTitle.enabled; ++i) { StandIn.StepFrame(OmokHost.FRAME_SEC); Thread.Sleep(5); }
+			Assert.False(pTitle.enabled);
+			Thread.Sleep(1100);
+			pTitle.enabled = true;
+			for (int i = 0; i < 2; ++i) StandIn.StepFrame(OmokHost.FRAME_SEC);
+			Assert.True(pTitle.enabled);
 		}
 	}
 

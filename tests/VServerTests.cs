@@ -77,6 +77,12 @@ public class VServerTests
 			g.m_pHost.Settle();
 			Assert.Equal(2, pBoard.GetTurnCount());
 			Assert.Equal(tScreen, g.Screen());
+
+			// A new game asked for over this one scores this one as lost.
+			g.Client().Send_request_game_start_c_v(request_game_start_c_v.GetInstance());
+			g.m_pHost.Settle();
+			Assert.Equal(0, pBoard.GetTurnCount());
+			Assert.Contains("LoseCount0=1", Db(g));
 		}
 	}
 

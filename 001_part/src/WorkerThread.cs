@@ -11,6 +11,8 @@ class WorkerThread
 	public static void Run( object pThis )
 	{
 		Debug.Log( "WorkerThread Start!");
+		// The Java calls below need this thread known to the Java VM.
+		AndroidJNI.AttachCurrentThread();
 		AdmobViewManager pParent = pThis as AdmobViewManager;
 		
 		float fAccTime = 0;
@@ -53,13 +55,14 @@ class WorkerThread
 			string pPublisherId = pParent.GetPublisherID();
 			string pDevcieId = pParent.GetTestDeviceID();
 			
-			AndroidJavaClass plugin = new AndroidJavaClass("com.adplugin.AdmobViewManager");
+			AndroidJavaObject plugin = new AndroidJavaObject("com.adplugin.AdmobViewManager");
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity") ;
 			
-			plugin.CallStatic("showAds", activity , pPublisherId , pDevcieId );
+			plugin.Call("showAds", activity , pPublisherId , pDevcieId );
 		}
 		
+		AndroidJNI.DetachCurrentThread();
 		Debug.Log( "WorkerThread Exit!");
 	}
 };

@@ -897,7 +897,7 @@ public class ClientFw
 	{
 		if (null != pTarget)
 		{
-			UnityEngine.Resources.UnloadAsset(pTarget);
+			UnityEngine.Object.Destroy(pTarget);
 		}
 	}
 	/// <summary>

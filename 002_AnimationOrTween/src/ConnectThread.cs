@@ -27,8 +27,16 @@ public class ConnectThread
 		var Socket = pCaller.GetSocket();
 
 		UnityEngine.Debug.Log("Try Connect to server : ip="+ip+", port="+port);
-		var connResult = Socket.BeginConnect(ip,port,null,null);
-        bool suc = connResult.AsyncWaitHandle.WaitOne(5000,true);
+		bool suc = false;
+		// A bad address throws here; it still ends in a failed result, or Update would wait forever.
+		try
+		{
+			var connResult = Socket.BeginConnect(ip,port,null,null);
+			suc = connResult.AsyncWaitHandle.WaitOne(5000,true);
+		}
+		catch(System.Exception)
+		{
+		}
         
 		if(!Socket.Connected || !suc)
 		{

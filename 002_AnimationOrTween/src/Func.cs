@@ -270,11 +270,12 @@ public class Func
 	}
 
 	/// <summary>
-	/// Splits on spaces recursively and adds each token to tOut in order; runs of spaces collapse
-	/// because the rest is trimmed before the next call.
+	/// Splits on spaces recursively and adds each token to tOut in order; spaces at either end and
+	/// runs of spaces give no empty token, because the text is trimmed on each call.
 	/// </summary>
 	public static void GetTokenString(string pContext, ArrayList tOut)
 	{
+		pContext = pContext.Trim(' ');
 		int tokenpos = pContext.IndexOf(' ');
 		
 		if (tokenpos < 0)

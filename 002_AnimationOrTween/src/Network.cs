@@ -98,8 +98,9 @@ public abstract class Network
                 // Try to notify the other end that we are disconnecting, but DO NOT
                 // log the event as it's perfectly normal for this to fail if we are
                 // disconnecting because the other end is not responding.
-                this.m_pSocket.Shutdown(SocketShutdown.Both);
+                try { this.m_pSocket.Shutdown(SocketShutdown.Both); } catch(Exception) { }
             }
+            this.m_pSocket.Close();
             this.m_pSocket = null;
         }
 
@@ -144,6 +145,8 @@ public abstract class Network
     public void Reset()
     {
         OnReset();
+        // A message cut off by the old link must not run into the next one.
+        this.m_pRecvBuffering.Reset();
     }
 
     /// <summary>
@@ -215,6 +218,7 @@ public abstract class Network
 	    {
             this.m_pSocket.Shutdown(SocketShutdown.Both);
 	        this.m_pSocket.Disconnect(false);
+            this.m_pSocket.Close();
             this.m_pSocket = null;
 
 	        this.Reset();
@@ -250,15 +254,23 @@ public abstract class Network
 		else
 		{
 			UnityEngine.Debug.Log("Try Connect to server : ip="+IP+", port="+iPort);
-			var connResult = this.m_pSocket.BeginConnect(IP,iPort,null,null);
-			// Blocks the calling thread, normally the main thread, for up to 5000 ms.
-			bool suc = connResult.AsyncWaitHandle.WaitOne(5000,true);
+			bool suc = false;
+			try
+			{
+				var connResult = this.m_pSocket.BeginConnect(IP,iPort,null,null);
+				// Blocks the calling thread, normally the main thread, for up to 5000 ms.
+				suc = connResult.AsyncWaitHandle.WaitOne(5000,true);
+			}
+			catch(Exception)
+			{
+				// A bad address throws; it is reported as a failed connect below.
+			}
 			if(this.m_pSocket.Connected && suc)
 			{
-				this.OnConnect(true);
-
 				this.m_IP = IP;
 				this.m_iPort = iPort;
+
+				this.OnConnect(true);
 		           
 		        this.m_TmpRecvPacket.Reset();
 		      this.m_pSocket.BeginReceive(
@@ -272,14 +284,17 @@ public abstract class Network
 			else
 			{
 				UnityEngine.Debug.Log("Can't connect to server : ip="+IP+", port="+iPort);
+				// The socket never opened, so Update must not report it closed.
+				this.m_pSocket.Close();
+				this.m_pSocket = null;
 		        this.OnConnect(false);
 			}
 		}
     }
 
 	/// <summary>
-	/// Called from Update once the worker is done. On success it records the address and starts the
-	/// receive loop.
+	/// Called from Update once the worker is done. On success it records the address, reports it and
+	/// starts the receive loop; on failure it drops the unopened socket first.
 	/// </summary>
 	public void  CallbackConnectResult(ConnectInfo pConnectInfo)
 	{
@@ -290,10 +305,10 @@ public abstract class Network
 
 		if(this.m_pSocket.Connected)
 		{
-			this.OnConnect(true);
-
 			this.m_IP = pConnectInfo.m_IP;
 			this.m_iPort = pConnectInfo.m_iPort;
+
+			this.OnConnect(true);
 	           
 	        this.m_TmpRecvPacket.Reset();
 		  	this.m_pSocket.BeginReceive(
@@ -306,12 +321,16 @@ public abstract class Network
 		}
 		else
 		{
+			// The socket never opened, so Update must not report it closed.
+			this.m_pSocket.Close();
+			this.m_pSocket = null;
 	        this.OnConnect(false);
 		}
 	}
 
 	/// <summary>
-	/// Only shuts the socket down. Update later sees it disconnected, clears it and raises OnClose.
+	/// Only shuts the socket down. Update later sees it disconnected, closes and clears it and raises
+	/// OnClose.
 	/// </summary>
 	public void Disconnect() 
 	{
@@ -359,11 +378,11 @@ public abstract class Network
 	private Packet RentSendPacket()
 	{
 		Packet pBuffer = null;
-		// When called from SendPush on the main thread, an empty pool stalls the frame.
-		while((pBuffer = this.m_tSendBufferPool.NewInstance()) == null)
+		// Only Update, on this same main thread, returns send packets to the pool, so an empty pool
+		// fails the send instead of waiting.
+		if((pBuffer = this.m_tSendBufferPool.NewInstance()) == null)
 		{
-			UnityEngine.Debug.Log("Network::RentSendPacket() - while((pBuffer = m_tSendBufferPool()) == null)");
-			System.Threading.Thread.Sleep(100);
+			UnityEngine.Debug.Log("Network::RentSendPacket() - if((pBuffer = m_tSendBufferPool()) == null)");
 		}
 
 		return pBuffer;
@@ -400,6 +419,10 @@ public abstract class Network
         UnityEngine.Debug.Log("Network.SendPush() - check - group="+bGroup+", bMsg="+bMsg+", size="+iSize);
 
         Packet pSendPacket = this.RentSendPacket();
+        if(null == pSendPacket)
+        {
+            return false;
+        }
         short sTotalSize = (short)(4 + iSize);
 
         if( !pSendPacket.m_pBuffer.AddShort(sTotalSize) )
@@ -457,8 +480,8 @@ public abstract class Network
     			// on the next pass of the loop.
     			iBufferIndex += pBuffering.Add(pRecvBuffer, iPacketOffset);
 				
-		    	// At least the 4-byte header plus one more byte is needed before parsing.
-		    	while(pBuffering.GetSize() > 4)
+		    	// The 4-byte header is needed before parsing; a message may have no payload.
+		    	while(pBuffering.GetSize() >= 4)
 		    	{
 				    byte[] pRecvData = pBuffering.GetData();
 				    int iRecvDataSize = pBuffering.GetSize();
@@ -473,6 +496,10 @@ public abstract class Network
 
 						this.Disconnect();
 
+						// The bytes held and the rest of this chunk belong to the bad message, so
+						// they are dropped rather than read as the next header.
+						pBuffering.Reset();
+						iBufferIndex = pRecvBuffer.GetSize();
 						break;
 					}
 
@@ -539,8 +566,9 @@ public abstract class Network
     		Packet pSendPacket = this.m_tSendQueue.GetFront();
     		try
 		    {
+    		    // The send gets its own copy, since the packet goes back to the pool before it ends.
     		    this.m_pSocket.BeginSend(
-		          pSendPacket.m_pBuffer.GetData(),
+		          (byte[])pSendPacket.m_pBuffer.GetData().Clone(),
 		          0,
 		          pSendPacket.m_pBuffer.GetSize(),
 		          SocketFlags.None,
@@ -591,6 +619,7 @@ public abstract class Network
     		UnityEngine.Debug.Log("OnDisconnect()");
 
 			// Send가 실질적으로 있는 시점 이후에 소켓을 체크하여 정리를 함
+			this.m_pSocket.Close();
 			this.m_pSocket = null;
 			this.Reset();
 

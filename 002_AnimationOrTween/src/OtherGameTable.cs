@@ -35,17 +35,23 @@ public class OtherGameTable : Save
 		// With no resolver, external entities and DTDs are not fetched while reading.
 		xml_.XmlResolver = null;
 
-		while(xml_.Read())
+		// A bad row throws, and the file is closed all the same.
+		try
 		{
-			if(XmlNodeType.Element != xml_.NodeType)
-				continue;
+			while(xml_.Read())
+			{
+				if(XmlNodeType.Element != xml_.NodeType)
+					continue;
 
-			// Only "row" elements start a record; anything else at this level is skipped.
-			if(0 == xml_.Name.CompareTo("row"))
-				ReadElement(xml_, m_Table);
+				// Only "row" elements start a record; anything else at this level is skipped.
+				if(0 == xml_.Name.CompareTo("row"))
+					ReadElement(xml_, m_Table);
+			}
 		}
-		
-		xml_.Close();
+		finally
+		{
+			xml_.Close();
+		}
 		return true;
 	}
 

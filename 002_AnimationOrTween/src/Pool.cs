@@ -313,8 +313,7 @@ public class Queue< T >
 
 	/// <summary>
 	/// Removes the first item that equals elem and shifts the later items toward the front. The
-	/// loop walks raw array indices from the front without wrapping, so it covers only items that
-	/// sit before the end of the array. elem must not be null.
+	/// loop walks from the front and wraps past the end of the array. elem must not be null.
 	/// </summary>
 	public void Pop( T elem )
 	{
@@ -325,7 +324,7 @@ public class Queue< T >
 
 		for( int i = m_iFrontIndex ; i < iBackIndex ; ++i )
 		{
-			if( elem.Equals( m_pData[i] ) )
+			if( elem.Equals( m_pData[ i % m_iMaxSize ] ) )
 			{
 				if( m_iFrontIndex == i )
 				{
@@ -342,7 +341,7 @@ public class Queue< T >
 					{
 						if( j + 1 < iBackIndex )
 						{
-							m_pData[j] = m_pData[ j + 1 ];
+							m_pData[ j % m_iMaxSize ] = m_pData[ ( j + 1 ) % m_iMaxSize ];
 						}
 					}
 					m_iCurSize--;

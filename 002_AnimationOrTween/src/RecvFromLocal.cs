@@ -131,11 +131,11 @@ public class RecvFromLocal
                                         pELem.m_iTie = pReader.ReadInt();
                                     }
                                     User pMyUser = m_pFW.GetUser();
-                                    // This loop runs over the whole list rather than m_iCount, so
-                                    // entries left over from an earlier larger message are applied
-                                    // again. Index i is cast directly to eVs, so element order
-                                    // must follow the eVs enum order.
-                                    for(int i = 0; i < pRst.m_tElem.Count; ++ i)
+                                    // Only this message's m_iCount entries are applied, not ones
+                                    // left over from an earlier larger message. Index i is cast
+                                    // directly to eVs, so element order must follow the eVs enum
+                                    // order.
+                                    for(int i = 0; i < pRst.m_iCount; ++ i)
                                     {
                                         result_entry_v_c.Elem pEnL = pRst.m_tElem[i] as result_entry_v_c.Elem;
                                         define.eVs eVs = (define.eVs)i;

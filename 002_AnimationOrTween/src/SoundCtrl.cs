@@ -95,8 +95,8 @@ public class SoundCtrl
 	
 	/// <summary>
 	/// Runs once per frame. A queued scene from NextPlayBGSound is switched in only when nothing is
-	/// playing or the current track has ended, so a track is never cut off midway. While no scene
-	/// is set, nothing else runs.
+	/// playing, the current scene has no track, or its track has ended, so a track is never cut off
+	/// midway. While no scene is set, nothing else runs.
 	/// </summary>
 	public void Update(float dt)
 	{
@@ -108,7 +108,7 @@ public class SoundCtrl
 				// the track actually starts from the 30 second check below.
 				ChangeBG(m_eNextBg, false);	
 			}
-			else if(m_pCurrBg.m_pBGAudioSrc.isPlaying == false)
+			else if(null == m_pCurrBg.m_pBGAudioSrc || m_pCurrBg.m_pBGAudioSrc.isPlaying == false)
 			{
 				ChangeBG(m_eNextBg, false);	
 			}
@@ -294,14 +294,15 @@ public class SoundCtrl
 			}
 			AudioClip pClip = (m_pCurrBg.m_pBG.m_tBG[m_pCurrBg.m_pBG.m_iPlayBGIndex] as AudioClip);
 			AudioSource pData = PlaySound(pClip, m_fMaxBGVolume, m_pFW.GetBGSoundDummy());
-        	// When not direct, the track is only prepared. Update starts it later.
+        	// When not direct, the track is only prepared. Update starts it later from the same
+        	// index, so the index moves on only for a track that plays now.
         	if(false == IsDirect)
        		{
           		pData.Stop();
          	}
          	
             m_pCurrBg.m_pBGAudioSrc = pData;                                                                             
-            m_pCurrBg.m_pBG.m_iPlayBGIndex ++;	
+            if(IsDirect) m_pCurrBg.m_pBG.m_iPlayBGIndex ++;	
 		}
 		
 		if(m_pCurrBg.m_pBG.m_tEnvLoop.Count > 0)
@@ -340,10 +341,12 @@ public class SoundCtrl
 	}
 	
 	/// <summary>
-	/// Clears the scene first, so Update returns early from then on until a new scene is set.
+	/// Clears the scene and any queued one first, so Update returns early from then on until a new
+	/// scene is set.
 	/// </summary>
 	public void StopBGSound()
 	{		
+		m_eNextBg = eBG.NUM_OF_BG;
 		m_pCurrBg.m_eBg = eBG.NUM_OF_BG;
 		m_pCurrBg.m_pBG = null;
 		
@@ -442,11 +445,13 @@ public class SoundCtrl
 			else if(tString.CompareTo("SHIP_EXPLO") == 0) return eEffect.SHIP_EXPLO;			
 			else if(tString.CompareTo("SHIP_DROP") == 0) return eEffect.SHIP_DROP;
 			
+			else if(tString.CompareTo("ITEM_USE") == 0) return eEffect.ITEM_USE;
+			else if(tString.CompareTo("WIN") == 0) return eEffect.WIN;
+			else if(tString.CompareTo("LOSE") == 0) return eEffect.LOSE;
+			else if(tString.CompareTo("DROP_ROCK") == 0) return eEffect.DROP_ROCK;
 	
 			else
 			{				
-				// Also returned for WIN, LOSE, ITEM_USE and DROP_ROCK, which have no name match
-				// above.
 				return eEffect.NUM_OF_EFFECT;
 			}
 	}

@@ -69,22 +69,23 @@ public class UIScrollArrow : MonoBehaviour
             m_ScrollBar = gameObject.GetComponent(typeof(UIScrollBar)) as UIScrollBar;
         }
         
-        // Each enable re-captures the arrows' current alpha as the full value. If an arrow is
-        // faded when re-enabled, its maximum stays lowered to that faded alpha.
+        // Each enable gives the arrows back the full alpha captured at Awake, so an arrow faded
+        // when it was disabled keeps its maximum.
         if (null != m_PlusArrow)
         {
-            m_fOriginalPlusArrowAlpha = m_PlusArrow.alpha;
+            m_PlusArrow.alpha = m_fOriginalPlusArrowAlpha;
         }
 
         if (null != m_MinusArrow)
         {
-            m_fOriginalMinusArrowAlpha = m_MinusArrow.alpha;
+            m_MinusArrow.alpha = m_fOriginalMinusArrowAlpha;
         }
 
 
-        // Both arrows restart fully transparent and fade in over one second.
+        // Both arrows restart fully transparent and fade in over one second, timed from now.
         m_fPlusArrowT = 0.0f;
         m_fMinusArrowT = 0.0f;
+        m_iPrevMSec = System.Environment.TickCount;
     }
 
     void Update()
@@ -279,11 +280,12 @@ public class UITransformAnimation : MonoBehaviour
 
     void OnEnable()
     {
-        // Re-enabling rewinds this animation and disables the chained ones, so they wait until
-        // this animation completes again.
+        // Re-enabling rewinds this animation, timed from now, and disables the chained ones, so
+        // they wait until this animation completes again.
         if (m_IsStart)
         {
             RepostionToStartPlace();
+            m_iPrevMSec = System.Environment.TickCount;
 
             if (null != m_TransformAniAfterExcute)
             {
@@ -537,13 +539,13 @@ public class UITransformAnimation : MonoBehaviour
         switch (RotAction)
         {
             case eRotAction.ACTION_ROT_X:
-                 this.gameObject.transform.Rotate(this.gameObject.transform.right, disp_rot);  
+                 this.gameObject.transform.Rotate(Vector3.right, disp_rot);  
                 break;
             case eRotAction.ACTION_ROT_Y:
-                this.gameObject.transform.Rotate(this.gameObject.transform.up, disp_rot);
+                this.gameObject.transform.Rotate(Vector3.up, disp_rot);
                 break;
             case eRotAction.ACTION_ROT_Z:
-                this.gameObject.transform.Rotate(this.gameObject.transform.forward, disp_rot);
+                this.gameObject.transform.Rotate(Vector3.forward, disp_rot);
                 break;
         }
     }

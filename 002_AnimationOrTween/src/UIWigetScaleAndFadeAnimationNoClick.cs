@@ -72,9 +72,11 @@ public class UIWigetScaleAndFadeAnimationNoClick : MonoBehaviour
 
     private void OnDisable() 
 	{
-        // This dereferences m_pTarget, so it assumes a target was assigned before the component is
-        // disabled.
-        m_pTarget.alpha = 0f;
+        // A component without a target turns itself off too, with nothing to hide.
+        if (null != m_pTarget)
+        {
+            m_pTarget.alpha = 0f;
+        }
     }
 	    
     private void Update() 

@@ -43,9 +43,10 @@ public class UIWigetScaleAndFadeAnimationOnPress : MonoBehaviour
                 pTform = pTform.parent;
             }
 			Debug.LogError(temp);
+            // OnEnable then turns the component off.
+            return;
         }
 
-        // Logging does not stop execution, so with no target this line throws anyway.
         m_OriginStartScale = m_pTarget.gameObject.transform.localScale;
         m_OriginEndScale = m_OriginStartScale * m_EndScaleRate;
         m_ScaleT = m_OriginStartScale;
@@ -101,9 +102,9 @@ public class UIWigetScaleAndFadeAnimationOnPress : MonoBehaviour
                 m_pTarget.alpha = 0f;
                 m_fColorT = 0f;
                 m_fScaleT = 0f;
-                // fDelaySec is not reset here. The first effect starts once the stored delay has
-                // run out, which is immediately on the first press because the field starts at
-                // zero.
+                // The delay left from an earlier press is cleared, so the first effect starts at
+                // once on each press.
+                fDelaySec = 0f;
                 m_IsContiue = true;
             }
             else

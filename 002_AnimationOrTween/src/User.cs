@@ -193,7 +193,7 @@ public class User : Save
 		public string m_tUrl = string.Empty;
 	}
 
-	private define.eVs m_eVs;
+	private define.eVs m_eVs = define.eVs.NUM_OF_VS;
 	private define.eCamp m_eC = define.eCamp.NUM_OF_CAMP;
 	private define.eCamp m_eCurrSq = define.eCamp.NUM_OF_CAMP;
 	

@@ -468,6 +468,9 @@ public partial class VServerFw
 					{
 						request_game_start_c_v req = request_game_start_c_v.GetInstance();
 						define.eCamp eUserCmp = (define.eCamp)m_pDB.GetUserCamp();
+						// A game left with moves on it is read before the Reset below clears it.
+						bool IsAbandoned = m_pOmokCtrl.IsStart() && m_pOmokCtrl.GetTurnCount() > 0;
+						int vs = (int)m_pOmokCtrl.GetAI().GetVs();
 						
 						m_pOmokCtrl.Reset();
 						m_pOmokCtrl.GetAI().SetVs((define.eVs)m_pDB.GetCurrVs());
@@ -482,11 +485,9 @@ public partial class VServerFw
 						s.m_eFirstCmp = define.eCamp.BLACK;
 						Send_result_game_start_v_c(s);
 						
-						// This check comes after the Reset and Start calls above, so it depends on
-						// the turn count those leave behind.
-						if(m_pOmokCtrl.IsStart() && m_pOmokCtrl.GetTurnCount() > 0)
+						// The abandoned game counts as a loss against the opponent it was played with.
+						if(IsAbandoned)
 						{
-							int vs = (int)m_pOmokCtrl.GetAI().GetVs();
 							m_pDB.SetLoseCount(vs, m_pDB.GetLoseCount(vs) + 1);
 							
 							call_entry_v_c s2 = call_entry_v_c.GetInstance();

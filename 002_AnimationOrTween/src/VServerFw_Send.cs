@@ -170,11 +170,9 @@ public partial class VServerFw
 		m_pWriter.AddInt((int)s.m_ePacketMsg);
 		m_pWriter.AddInt((int)s.m_eVs);
 		
-		// This result goes out under the request message id, so a receiver must expect
-		// REQUEST_VS_INFO_C_V back under that id.
 		m_pMsgHandler.Push(
 			(byte)(protocol_def.eGroup.CV_MSG), 
-			(byte)(protocol_def.eCV_Msg.REQUEST_VS_INFO_C_V), 
+			(byte)(protocol_def.eCV_Msg.RESULT_VS_INFO_V_C), 
 			m_pWriter.GetPacketData(), 
 			m_pWriter.GetPacketSize()
 		);

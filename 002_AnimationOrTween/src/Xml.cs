@@ -110,8 +110,16 @@ public class Xml<T>
 		// With no resolver, external entities and DTD references in the XML are not fetched.
 		settings.XmlResolver = null;
 		
-		T t = (T)Serializer.Deserialize(XmlReader.Create(_reader, settings));
-		_reader.Close();
+		T t;
+		// A malformed file throws, and the file is closed all the same.
+		try
+		{
+			t = (T)Serializer.Deserialize(XmlReader.Create(_reader, settings));
+		}
+		finally
+		{
+			_reader.Close();
+		}
 
 		return t;
 	}

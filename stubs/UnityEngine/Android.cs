@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Java bridge: AndroidJavaObject and AndroidJavaClass reach the C#
-// classes under stubs/Android whose full name is the Java class name, by reflection.
+// classes under stubs/Android whose full name is the Java class name, by reflection; AndroidJNI's
+// thread calls do nothing.
 using System;
 using System.Reflection;
 
@@ -52,7 +53,6 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, args)); }
-		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
 
 		// A public static field or property; wrapped when T is AndroidJavaObject.
 		public T GetStatic<T>(string fieldName)
@@ -65,5 +65,12 @@ namespace UnityEngine
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) { m_pType = FindClass(className); }
+	}
+
+	// Reflection needs no Java VM, so a thread has nothing to attach to; 0 is success.
+	public static class AndroidJNI
+	{
+		public static int AttachCurrentThread() { return 0; }
+		public static int DetachCurrentThread() { return 0; }
 	}
 }

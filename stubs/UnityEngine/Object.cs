@@ -153,9 +153,6 @@ namespace UnityEngine
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public void Rotate(Vector3 axis, float angle) { }
 
 		public Vector3 position

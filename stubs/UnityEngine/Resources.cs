@@ -40,8 +40,6 @@ namespace UnityEngine
 			if (!ms_tCache.TryGetValue(tFile, out o) && File.Exists(tFile)) ms_tCache[tFile] = o = fnMake(tFile);
 			return o;
 		}
-
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
 	// The XML prefab layout: nested <GameObject name=".." active="false">, any other
