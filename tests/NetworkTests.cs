@@ -29,11 +29,9 @@ public sealed class NetworkTests : IDisposable
 
 	public void Dispose() { m_pNet.Disconnect(); m_pNet.GetSocket()?.Close(); m_pPeer.Dispose(); m_pListener.Stop(); }
 
-	int Port() { return ((IPEndPoint)m_pListener.LocalEndpoint).Port; }
-
 	void Connect()
 	{
-		m_pNet.Connect("127.0.0.1", Port(), false);
+		m_pNet.Connect("127.0.0.1", ((IPEndPoint)m_pListener.LocalEndpoint).Port, false);
 		m_pPeer = m_pListener.AcceptSocket();
 		m_pPeer.NoDelay = true;
 	}
